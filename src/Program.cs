@@ -5,7 +5,6 @@ using CRMPelmerel.Extensions;
 using CRMPelmerel.HostedServices;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Cors.Infrastructure;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.IdentityModel.Tokens;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -57,7 +56,7 @@ builder.Services.AddCors(options => {
 });
 
 builder.Services.AddDbContext<CRMPelmerel.Infraestructure.Persistence.CrmDbContext>(options => {
-    options.UseSqlServer(builder.Configuration.GetConnectionString("CRM"));
+    options.UseDatabase(builder.Configuration, "CRM");
 });
 
 builder.Services.AddAuthentication(Microsoft.AspNetCore.Authentication.JwtBearer.JwtBearerDefaults.AuthenticationScheme)
@@ -72,16 +71,16 @@ builder.Services.AddAuthentication(Microsoft.AspNetCore.Authentication.JwtBearer
 });
 
 builder.Services.AddDbContext<CRMPelmerel.Infraestructure.Persistence.SqlServerRepo.SqlServerRepoDbContext>(options => {
-    options.UseSqlServer(builder.Configuration.GetConnectionString("WINLEDGEREPOSXML"),
+    options.UseDatabase(builder.Configuration, "WINLEDGEREPOSXML",
         sqloptions => sqloptions.CommandTimeout(600));
 });
 
 builder.Services.AddDbContext<CRMPelmerel.Infraestructure.Persistence.SQLSecundaria.SQLSecundariaDbContext>(options => {
-    options.UseSqlServer(builder.Configuration.GetConnectionString("secundaria"));
+    options.UseDatabase(builder.Configuration, "secundaria");
 });
 
 builder.Services.AddDbContext<CRMPelmerel.Infraestructure.Persistence.Auth.CrmIdentityDbContext>(options => {
-    options.UseSqlServer(builder.Configuration.GetConnectionString("auth"));
+    options.UseDatabase(builder.Configuration, "auth");
 });
 
 builder.Services.AddIdentity<CRMPelmerel.Domain.Entities.Identity.Usuario, CRMPelmerel.Domain.Entities.Identity.Rol>(options => {
@@ -108,7 +107,7 @@ builder.Services.AddHostedService<CampaingStatisticsHostedService>();
 
 var app = builder.Build();
 
-app.UseCors(app.Environment.IsDevelopment() ? "development" : "production");
+app.Services.EnsureDatabasesCreated();
 
 app.UseSwagger();
 app.UseSwaggerUI();
@@ -118,6 +117,8 @@ app.UseHttpsRedirection();
 app.UseStaticFiles();
 
 app.UseRouting();
+
+app.UseCors(app.Environment.IsDevelopment() ? "development" : "production");
 
 app.UseAuthentication();
 app.UseAuthorization();

@@ -1,0 +1,8 @@
+using ValijasApi.Application.DTOs.Authentication;
+
+namespace CRMPelmerel.Application.Adapters.Authentication;
+
+public interface IAuthService
+{
+    Task<LoginResponseDTO> Login(LoginDTO loginDTO);
+}

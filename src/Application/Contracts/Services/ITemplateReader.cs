@@ -1,0 +1,6 @@
+namespace CRMPelmerel.Application.Contracts.Services;
+
+public interface ITemplateReader
+{
+    string ReadTemplate(string url);
+}

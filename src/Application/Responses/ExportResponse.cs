@@ -1,0 +1,7 @@
+namespace CRMPelmerel.Application.Responses;
+
+public class ExportResponse
+{
+    public byte[] Content { get; set; }
+    public string Type { get; set; }
+}

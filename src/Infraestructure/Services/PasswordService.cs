@@ -1,0 +1,7 @@
+using ValijasApi.Application.Adapters.UserAdapters;
+
+namespace CRMPelmerel.Infraestructure.Services;
+
+public class PasswordService : IPasswordService
+{
+}

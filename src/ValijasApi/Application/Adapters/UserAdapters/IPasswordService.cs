@@ -1,0 +1,5 @@
+namespace ValijasApi.Application.Adapters.UserAdapters;
+
+public interface IPasswordService
+{
+}
