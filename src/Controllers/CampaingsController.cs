@@ -70,7 +70,7 @@ namespace CRMPelmerel.Controllers
             }
             catch (Exception ex)
             {
-                return BadRequest(ex);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -127,7 +127,8 @@ namespace CRMPelmerel.Controllers
             }
             catch (Exception ex)
             {
-                return BadRequest();
+                _logger.LogError(ex, ex.Message);
+                return BadRequest(ex.Message);
             }
         }
 

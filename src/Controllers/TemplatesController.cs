@@ -28,9 +28,6 @@ public class TemplatesController : ControllerBase
         return templates;
     }
 
-    /// <summary>
-    /// Any exception from the delete, not only a missing id, is reported as 404.
-    /// </summary>
     [HttpDelete("{id}")]
     public async Task<ActionResult> DeleteTemplate(string id)
     {
@@ -39,7 +36,7 @@ public class TemplatesController : ControllerBase
             await _mediator.Send(new DeleteTemplateCommand { Id = id });
             return Ok();
         }
-        catch (Exception)
+        catch (NotFoundException<string>)
         {
             return NotFound();
         }

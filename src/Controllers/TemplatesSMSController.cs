@@ -29,7 +29,7 @@ public class TemplatesSMSController : ControllerBase
     }
 
     /// <summary>
-    /// The id must parse as int or routing fails; every exception in the delete becomes 404.
+    /// The id must parse as int or routing fails.
     /// </summary>
     [HttpDelete("DeleteTemplateSMS/{id}")]
     public async Task<ActionResult> DeleteTemplateSMS(int id)
@@ -39,7 +39,7 @@ public class TemplatesSMSController : ControllerBase
             await _mediator.Send(new DeleteTemplateSMSCommand { Id = id });
             return Ok();
         }
-        catch (Exception)
+        catch (NotFoundException<int>)
         {
             return NotFound();
         }
@@ -47,7 +47,7 @@ public class TemplatesSMSController : ControllerBase
     }
 
     [HttpPost("CreateTemplateSMS")]
-    public async Task<ActionResult<TemplateSMSDTO>> CreateTemplateSMS(TemplateCreationSMSControllerDTO templateCreationSMSDTO)
+    public async Task<ActionResult<TemplateSMSDTO>> CreateTemplateSMS([FromBody] TemplateCreationSMSControllerDTO templateCreationSMSDTO)
     {
         // The handler result is returned as is; exceptions here are not caught and propagate.
         var template = await _mediator.Send(new CreateTemplateSMSCommand { templateCreationSMSControllerDTO = templateCreationSMSDTO });

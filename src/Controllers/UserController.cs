@@ -32,6 +32,7 @@ namespace CRMPelmerel.Controllers
             _authorizationService = authorizationService;
         }
         [HttpGet("{id}")]
+        [Authorize(AuthenticationSchemes = "Bearer")]
         public async Task<ActionResult<UserProfileDTO>> GetUser(string id)
         {
             return await _userRepository.GetUser(id);
@@ -47,7 +48,7 @@ namespace CRMPelmerel.Controllers
             var response = await _userRepository.CreateUser(userDTO);
             if(response.Result.Succeeded)
             {
-                var mailrequest = new MailRequest { Destination = userDTO.Email, Title = "Bienvenido a CRM", Body = "Bienvenido a CRM, su contraseña es: " + userDTO.Password };
+                var mailrequest = new MailRequest { Destination = userDTO.Email, Title = "Bienvenido a CRM", Body = "Bienvenido a CRM" };
                 await mailChannelSender.Send(mailrequest);
                 return Ok();
             }
@@ -55,6 +56,7 @@ namespace CRMPelmerel.Controllers
             return BadRequest(response.Result.Errors.Select(e => e.Description).ToList());
         }
         [HttpPut("{Id}")]
+        [Authorize(AuthenticationSchemes = "Bearer")]
         public async Task<ActionResult> UpdateUserProfile([FromRoute] string Id, [FromBody] UserDTO userDTO)
         {
             await _userRepository.UpdateUser(Id, userDTO);
@@ -98,8 +100,9 @@ namespace CRMPelmerel.Controllers
                     return BadRequest(result.Errors.Select(e=>e.Description));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _logger.LogError(ex, ex.Message);
                 return BadRequest();
             }
         }

@@ -10,14 +10,17 @@ public class CacheRefreshHostedService : IHostedService, IDisposable
 {
     private readonly IClientsProviderService _clientsProviderService;
     private readonly IEmpleadosProviderService _empleadosProviderService;
+    private readonly ILogger<CacheRefreshHostedService> _logger;
     private Timer? _timer;
 
     public CacheRefreshHostedService(
         IClientsProviderService clientsProviderService,
-        IEmpleadosProviderService empleadosProviderService)
+        IEmpleadosProviderService empleadosProviderService,
+        ILogger<CacheRefreshHostedService> logger)
     {
         _clientsProviderService = clientsProviderService;
         _empleadosProviderService = empleadosProviderService;
+        _logger = logger;
     }
 
     public void Dispose()
@@ -42,8 +45,9 @@ public class CacheRefreshHostedService : IHostedService, IDisposable
             await _empleadosProviderService.RefreshCache(true);
             await _clientsProviderService.RefreshCache(true);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            _logger.LogError(ex, ex.Message);
         }
     }
 

@@ -46,7 +46,14 @@ namespace CRMPelmerel.HostedServices
 
                 foreach (var campaing in campaings)
                 {
-                    await ProcessCampaingExecution(unitOfWork, campaing);
+                    try
+                    {
+                        await ProcessCampaingExecution(unitOfWork, campaing);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.LogCritical(ex, ex.Message);
+                    }
                 }
             }
             catch (Exception ex)

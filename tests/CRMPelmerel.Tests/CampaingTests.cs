@@ -83,6 +83,7 @@ public class CampaingTests : IClassFixture<SeededFactory>
     {
         var campaings = new[] { await CreateFull(1, "1=asuncion"), await CreateFull(2, dataSourceId: await CreateDataSource()), await CreateFull(3, "3=centro") };
         var inactive = await CreateFull(1, active: false);
+        _factory.Seed<CrmDbContext>("CRM", new Campaing { Id = "0", Title = "Broken", Active = true, CampaingDataOriginId = 2, CampaingDataSourceCABId = -1, CampaingSchedules = [new() { TemplateId = campaings[0].CampaingSchedules[0].TemplateId, StartDate = DateTime.Now.AddDays(-1) }] });
         await _factory.Services.GetServices<IHostedService>().OfType<CampaingScheduleHostedService>().Single().StartAsync(default);
 
         foreach (var (campaing, recipients) in campaings.Zip([1, 2, 1]))

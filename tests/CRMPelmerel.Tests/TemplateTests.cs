@@ -27,8 +27,7 @@ public class TemplateTests
     [Fact]
     public async Task SmsTemplateIsCreatedListedAndDeleted()
     {
-        var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["Name"] = "Promo", ["Text"] = "Hola" });
-        await _factory.CreateClient().PostAsync("/api/TemplatesSMS/CreateTemplateSMS", form);
+        await _factory.Call(HttpMethod.Post, "/api/TemplatesSMS/CreateTemplateSMS", new TemplateCreationSMSControllerDTO { Name = "Promo", Text = "Hola" });
         var template = Assert.Single(await _factory.Get<List<TemplateSMSDTO>>("/api/TemplatesSMS/GetTemplateSMS"));
         Assert.Equal("Hola", template.Text);
 

@@ -48,13 +48,16 @@ public class UserTests
     [Fact]
     public async Task TokenGivesProfileListAndUpdates()
     {
-        Assert.Equal(HttpStatusCode.Unauthorized, (await _factory.Call(HttpMethod.Get, "/api/User/userprofile")).StatusCode);
+        foreach (var (method, url) in new[] { (HttpMethod.Get, "userprofile"), (HttpMethod.Get, "x"), (HttpMethod.Put, "x") })
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, (await _factory.Call(method, $"/api/User/{url}", new UserDTO())).StatusCode);
+        }
         var client = await RegisterAndLogin();
         var profile = (await client.GetFromJsonAsync<UserProfileDTO>("/api/User/userprofile"))!;
         Assert.Equal("Ana", profile.Nombre);
 
-        await _factory.Call(HttpMethod.Put, $"/api/User/{profile.Id}", new UserDTO { Email = "ana2@x.com", Nombre = "Anita", Apellido = "Paz" });
-        Assert.Equal("Paz", (await _factory.Get<UserProfileDTO>($"/api/User/{profile.Id}")).Apellido);
+        await client.PutAsJsonAsync($"/api/User/{profile.Id}", new UserDTO { Email = "ana2@x.com", Nombre = "Anita", Apellido = "Paz" });
+        Assert.Equal("Paz", (await client.GetFromJsonAsync<UserProfileDTO>($"/api/User/{profile.Id}"))!.Apellido);
         Assert.Single((await client.GetFromJsonAsync<List<UserProfileDTO>>("/api/User/UsersList?Email=ana2&Nombre=Ani"))!);
         Assert.Empty((await client.GetFromJsonAsync<List<UserProfileDTO>>("/api/User/UsersList?Nombre=Bo"))!);
     }
