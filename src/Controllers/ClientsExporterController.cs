@@ -51,7 +51,7 @@ namespace CRMPelmerel.Controllers
                     CreateCampaingConditionDTO = createCampaingConditionDTOs
                 }
             );
-            return File(response.Content, response.Type, $"exported-clients.{(response.Type == "text/csv" ? "csv" : "xlsx")}");
+            return File(response.Content, response.Type, $"exported-clients.{response.Extension}");
         }
     }
 }

@@ -33,7 +33,7 @@ namespace CRMPelmerel.Controllers
                     CreateCampaingConditionDTO = createCampaingConditionDTOs
                 }
             );
-            return File(response.Content, response.Type, $"eported-clients.{(response.Type == "text/csv" ? "csv" : "xlsx")}");
+            return File(response.Content, response.Type, $"eported-clients.{response.Extension}");
         }
     }
 }

@@ -4,4 +4,5 @@ public class ExportResponse
 {
     public byte[] Content { get; set; }
     public string Type { get; set; }
+    public string Extension { get; set; }
 }

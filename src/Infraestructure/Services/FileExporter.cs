@@ -13,13 +13,13 @@ public class FileExporter : IFileExporter
             var properties = typeof(T).GetProperties();
             var lines = rows.Select(r => string.Join(",", properties.Select(p => $"\"{p.GetValue(r)?.ToString()?.Replace("\"", "\"\"")}\"")));
             var csv = string.Join("\n", lines.Prepend(string.Join(",", properties.Select(p => p.Name))));
-            return new ExportResponse { Content = System.Text.Encoding.UTF8.GetBytes(csv), Type = "text/csv" };
+            return new ExportResponse { Content = System.Text.Encoding.UTF8.GetBytes(csv), Type = "text/csv", Extension = "csv" };
         }
 
         using var workbook = new XLWorkbook();
         workbook.AddWorksheet("Export").Cell(1, 1).InsertTable(rows);
         using var stream = new MemoryStream();
         workbook.SaveAs(stream);
-        return new ExportResponse { Content = stream.ToArray(), Type = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" };
+        return new ExportResponse { Content = stream.ToArray(), Type = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", Extension = "xlsx" };
     }
 }
