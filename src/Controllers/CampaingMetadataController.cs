@@ -18,7 +18,7 @@ namespace CRMPelmerel.Controllers
         }
 
         [HttpGet("{campaingId}")]
-        public async Task<List<CampaingExecutionMetadataDTO>> CampaingExecutionMetadataDTOs(
+        public async Task<List<CampaingExecutionMetadataDTO>> GetMetadataForCampaing(
             [FromRoute] string campaingId
         )
         {

@@ -19,7 +19,7 @@ namespace CRMPelmerel.Controllers
         [HttpGet]
         public async Task<ActionResult<List<ConditionDTO>>> GetConditions([FromQuery] string Destination = "CLIENT")
         {
-            var conditions = await _mediator.Send(new GetCoditionsQuery() { Destination = Destination });
+            var conditions = await _mediator.Send(new GetConditionsQuery() { Destination = Destination });
             return conditions;
         }
     }

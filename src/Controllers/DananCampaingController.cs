@@ -18,7 +18,7 @@ namespace CRMPelmerel.Controllers
         }
 
         [HttpPost]
-        public async Task<ActionResult<DananCampaingDTO>> CreateDananCamapaing(DananCampaingCreationDTO dananCampaingCreationDTO)
+        public async Task<ActionResult<DananCampaingDTO>> CreateDananCampaing(DananCampaingCreationDTO dananCampaingCreationDTO)
         {
             var response = await _mediator.Send(new CreateDananCampaingCommand { DananCampaingCreationDTO = dananCampaingCreationDTO });
             return response;
