@@ -29,8 +29,8 @@ namespace CRMPelmerel.Controllers
         {
             try
             {
-                var usuarios = await _clientsProviderService.GetAllClientsUnfiltered();
-                return Ok(usuarios);
+                var clientes = await _clientsProviderService.GetAllClientsUnfiltered();
+                return Ok(clientes);
             }
             catch (Exception ex)
             {

@@ -30,14 +30,14 @@ public class MaestroArticuloComisionesController : ControllerBase
             var query = from article in _context.MaestroArticuloComisiones.Distinct()
                         select article;
 
-            var obj = await query.ToListAsync();
+            var lista = await query.ToListAsync();
             // An empty table answers 404 rather than an empty list, so callers must treat 404 as
             // "no data".
-            if (!obj.Any())
+            if (!lista.Any())
             {
                 return NotFound("No se encontraron artículos con descripción válida.");
             }
-            return Ok(obj);
+            return Ok(lista);
 
 
         }
@@ -65,12 +65,12 @@ public class MaestroArticuloComisionesController : ControllerBase
 
             // Distinct runs on the projected description, so each description appears once per
             // brand.
-            var obj = await query.Distinct().ToListAsync();
-            if (!obj.Any())
+            var lista = await query.Distinct().ToListAsync();
+            if (!lista.Any())
             {
                 return NotFound("No se encontraron artículos con descripción válida.");
             }
-            return Ok(obj);
+            return Ok(lista);
         }
         catch (SqlException sqlEx)
         {

@@ -39,8 +39,8 @@ namespace CRMPelmerel.Controllers
                     return NotFound("No se encontraron artículos con descripción y modelo válidos.");
                 }
 
-                var obj = await query.ToListAsync();
-                return Ok(obj);
+                var lista = await query.ToListAsync();
+                return Ok(lista);
             }
             catch (SqlException sqlEx)
             {

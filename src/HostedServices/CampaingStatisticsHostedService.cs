@@ -63,7 +63,7 @@ public class CampaingStatisticsHostedService : IHostedService, IDisposable
         try
         {
             using var scope = _serviceProvider.CreateScope();
-            var _crmDbContext = scope.ServiceProvider.GetRequiredService<CrmDbContext>();
+            var crmDbContext = scope.ServiceProvider.GetRequiredService<CrmDbContext>();
             var campaingStatistic = new CampaingExecutionDetail
             {
                 EmailId = mailSended.Result?.Id,
@@ -74,8 +74,8 @@ public class CampaingStatisticsHostedService : IHostedService, IDisposable
                 ExecutionTime = DateTime.Now
             };
 
-            await _crmDbContext.CampaingExecutionDetails.AddAsync(campaingStatistic, cancellationToken);
-            await _crmDbContext.SaveChangesAsync(cancellationToken);
+            await crmDbContext.CampaingExecutionDetails.AddAsync(campaingStatistic, cancellationToken);
+            await crmDbContext.SaveChangesAsync(cancellationToken);
         }
         catch (Exception ex)
         {
@@ -94,9 +94,7 @@ public class CampaingStatisticsHostedService : IHostedService, IDisposable
 
         _cts?.Cancel();
 
-#pragma warning disable CS8604 // Possible null reference argument.
         await Task.WhenAny(_executingTask, Task.Delay(Timeout.Infinite, cancellationToken));
-#pragma warning restore CS8604 // Possible null reference argument.
         cancellationToken.ThrowIfCancellationRequested();
     }
 
